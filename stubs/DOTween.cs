@@ -54,14 +54,12 @@ namespace DG.Tweening
     {
         public static Tween DOFade(this SpriteRenderer target, float endValue, float duration)
         {
-            Color from = target.color;
-            return Add(target, duration, t => target.color = new Color(from.r, from.g, from.b, from.a + (endValue - from.a) * t));
+            return Fade(target, target.color, color => target.color = color, endValue, duration);
         }
 
         public static Tween DOFade(this Text target, float endValue, float duration)
         {
-            Color from = target.color;
-            return Add(target, duration, t => target.color = new Color(from.r, from.g, from.b, from.a + (endValue - from.a) * t));
+            return Fade(target, target.color, color => target.color = color, endValue, duration);
         }
 
         public static Tween DOScale(this Transform target, Vector3 endValue, float duration)
@@ -76,6 +74,11 @@ namespace DG.Tweening
             {
                 DOTweenComponent.instance.tweens.RemoveAll(tween => tween.target == target);
             }
+        }
+
+        static Tween Fade(Component target, Color from, System.Action<Color> set, float endValue, float duration)
+        {
+            return Add(target, duration, t => set(new Color(from.r, from.g, from.b, from.a + (endValue - from.a) * t)));
         }
 
         static Tween Add(Component target, float duration, System.Action<float> apply)

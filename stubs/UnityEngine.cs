@@ -279,6 +279,11 @@ namespace UnityEngine
             return scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToArray();
         }
 
+        static float Largest(Vector3 scale)
+        {
+            return System.Math.Max(scale.x, System.Math.Max(scale.y, scale.z));
+        }
+
         static void Send(MonoBehaviour b, string message, params object[] args)
         {
             MethodInfo method = b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -293,7 +298,7 @@ namespace UnityEngine
         {
             List<SphereCollider> colliders = scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<SphereCollider>().Where(c => c.enabled).ToList();
             Vector3[] centres = colliders.Select(c => c.transform.position).ToArray();
-            float[] radii = colliders.Select(c => c.radius * System.Math.Max(c.transform.lossyScale.x, System.Math.Max(c.transform.lossyScale.y, c.transform.lossyScale.z))).ToArray();
+            float[] radii = colliders.Select(c => c.radius * Largest(c.transform.lossyScale)).ToArray();
             HashSet<(Collider, Collider)> before = touching;
             touching = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; ++i)
