@@ -44,17 +44,19 @@ public class AndroidPath : MonoBehaviour
             User file = new User();
             {
                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                System.IO.FileStream file2 = System.IO.File.Open(_FilesDir + "/savedUser.gd", System.IO.FileMode.Open);
-                file = (User)bf.Deserialize(file2);
-                file2.Close();
+                using (System.IO.FileStream file2 = System.IO.File.Open(_FilesDir + "/savedUser.gd", System.IO.FileMode.Open))
+                {
+                    file = (User)bf.Deserialize(file2);
+                }
             }
 
             User extfile = new User();
             {
                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                System.IO.FileStream file2 = System.IO.File.Open(_ExternalFilesDir + "/savedUser.gd", System.IO.FileMode.Open);
-                extfile = (User)bf.Deserialize(file2);
-                file2.Close();
+                using (System.IO.FileStream file2 = System.IO.File.Open(_ExternalFilesDir + "/savedUser.gd", System.IO.FileMode.Open))
+                {
+                    extfile = (User)bf.Deserialize(file2);
+                }
             }
 
             User.user.coin = file.coin + extfile.coin;
@@ -100,9 +102,10 @@ public class AndroidPath : MonoBehaviour
         else if (System.IO.File.Exists(_FilesDir + "/savedUser.gd") && !System.IO.File.Exists(_ExternalFilesDir + "/savedUser.gd"))
         {
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-            System.IO.FileStream file = System.IO.File.Open(_FilesDir + "/savedUser.gd", System.IO.FileMode.Open);
-            User.user = (User)bf.Deserialize(file);
-            file.Close();
+            using (System.IO.FileStream file = System.IO.File.Open(_FilesDir + "/savedUser.gd", System.IO.FileMode.Open))
+            {
+                User.user = (User)bf.Deserialize(file);
+            }
 
             User.user.CheckCompatibility();
             User.user.checkedOldSaveData = true;
@@ -111,9 +114,10 @@ public class AndroidPath : MonoBehaviour
         else if (!System.IO.File.Exists(_FilesDir + "/savedUser.gd") && System.IO.File.Exists(_ExternalFilesDir + "/savedUser.gd"))
         {
             System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-            System.IO.FileStream file = System.IO.File.Open(_ExternalFilesDir + "/savedUser.gd", System.IO.FileMode.Open);
-            User.user = (User)bf.Deserialize(file);
-            file.Close();
+            using (System.IO.FileStream file = System.IO.File.Open(_ExternalFilesDir + "/savedUser.gd", System.IO.FileMode.Open))
+            {
+                User.user = (User)bf.Deserialize(file);
+            }
 
             User.user.CheckCompatibility();
             User.user.checkedOldSaveData = true;

@@ -34,7 +34,7 @@ public class AnimatorUtil : MonoBehaviour
         {
             animator.Update(0);
             AnimatorStateInfo data = animator.GetCurrentAnimatorStateInfo(0);
-            coroutine = StartCoroutine(PlayAfter(data.length * speed, action, nextState, nextAction));
+            coroutine = StartCoroutine(PlayAfter(data.length / speed, action, nextState, nextAction));
         }
     }
 
@@ -52,7 +52,7 @@ public class AnimatorUtil : MonoBehaviour
             {
                 animator.Update(0);
                 AnimatorStateInfo info = animator.GetCurrentAnimatorStateInfo(0);
-                yield return new WaitForSeconds(info.length);
+                yield return new WaitForSeconds(info.length / speed);
                 nextAction();
             }
         }

@@ -17,9 +17,10 @@ public static class SaveLoad
         if (File.Exists(Application.persistentDataPath + "/savedUser.gd"))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "/savedUser.gd", FileMode.Open);
-            User.user = (User)bf.Deserialize(file);
-            file.Close();
+            using (FileStream file = File.Open(Application.persistentDataPath + "/savedUser.gd", FileMode.Open))
+            {
+                User.user = (User)bf.Deserialize(file);
+            }
         }
     }
 }
