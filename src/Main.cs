@@ -27,14 +27,14 @@ public class Main : MonoBehaviour
 
     void Resolution()
     {
-        float ratio = (float)1024 / (float)Screen.height;
+        float ratio = 1024f / Screen.height;
         if (ratio > 1f)
         {
             ratio = 1f;
         }
 
-        int width = (int)((float)Screen.width * ratio);
-        int height = (int)((float)Screen.height * ratio);
+        int width = (int)(Screen.width * ratio);
+        int height = (int)(Screen.height * ratio);
 
         Screen.SetResolution(width, height, true);
     }
