@@ -28,7 +28,6 @@ public class TestDevice : MonoBehaviour {
     }
 
     string GetMacAddress() {
-        string retVal = string.Empty;
         if(mWiFiManager == null) {
             // Cached after the first call; the activity wrapper is disposed here, while the wifi
             // service object is kept for later lookups.
@@ -38,7 +37,6 @@ public class TestDevice : MonoBehaviour {
         }
         // Compares with ordinal string equality, so each configured address must match the
         // returned text exactly, including letter case and separators.
-        retVal = mWiFiManager.Call<AndroidJavaObject>("getConnectionInfo").Call<string>("getMacAddress");
-        return retVal;
+        return mWiFiManager.Call<AndroidJavaObject>("getConnectionInfo").Call<string>("getMacAddress");
     }
 }
