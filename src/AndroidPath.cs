@@ -41,51 +41,51 @@ public class AndroidPath : MonoBehaviour
 
         if (System.IO.File.Exists(_FilesDir + "/savedUser.gd") && System.IO.File.Exists(_ExternalFilesDir + "/savedUser.gd"))
         {
-            User file = new User();
+            User filesDirUser;
             {
                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                using (System.IO.FileStream file2 = System.IO.File.Open(_FilesDir + "/savedUser.gd", System.IO.FileMode.Open))
+                using (System.IO.FileStream file = System.IO.File.Open(_FilesDir + "/savedUser.gd", System.IO.FileMode.Open))
                 {
-                    file = (User)bf.Deserialize(file2);
+                    filesDirUser = (User)bf.Deserialize(file);
                 }
             }
 
-            User extfile = new User();
+            User externalFilesDirUser;
             {
                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                using (System.IO.FileStream file2 = System.IO.File.Open(_ExternalFilesDir + "/savedUser.gd", System.IO.FileMode.Open))
+                using (System.IO.FileStream file = System.IO.File.Open(_ExternalFilesDir + "/savedUser.gd", System.IO.FileMode.Open))
                 {
-                    extfile = (User)bf.Deserialize(file2);
+                    externalFilesDirUser = (User)bf.Deserialize(file);
                 }
             }
 
-            User.user.coin = file.coin + extfile.coin;
-            User.user.bestScore = Mathf.Max(file.bestScore, extfile.bestScore);
-            User.user.totalMeter = file.totalMeter + extfile.totalMeter;
-            User.user.hero = extfile.hero;
+            User.user.coin = filesDirUser.coin + externalFilesDirUser.coin;
+            User.user.bestScore = Mathf.Max(filesDirUser.bestScore, externalFilesDirUser.bestScore);
+            User.user.totalMeter = filesDirUser.totalMeter + externalFilesDirUser.totalMeter;
+            User.user.hero = externalFilesDirUser.hero;
 
             bool[] heroes = new bool[Hero.hero.runnerPrefabs.Length];
 
             heroes[0] = true;
             for (int i = 1; i < heroes.Length; ++i)
             {
-                bool flag1 = false, flag2 = false;
+                bool filesDirHasHero = false, externalFilesDirHasHero = false;
 
-                if (i < file.heroes.Length)
+                if (i < filesDirUser.heroes.Length)
                 {
-                    flag1 = file.heroes[i];
+                    filesDirHasHero = filesDirUser.heroes[i];
                 }
-                if (i < extfile.heroes.Length)
+                if (i < externalFilesDirUser.heroes.Length)
                 {
-                    flag2 = extfile.heroes[i];
+                    externalFilesDirHasHero = externalFilesDirUser.heroes[i];
                 }
 
-                if (flag1 == true && flag2 == true)
+                if (filesDirHasHero && externalFilesDirHasHero)
                 {
                     heroes[i] = true;
                     User.user.coin += 200;
                 }
-                else if (flag1 == true || flag2 == true)
+                else if (filesDirHasHero || externalFilesDirHasHero)
                 {
                     heroes[i] = true;
                 }
